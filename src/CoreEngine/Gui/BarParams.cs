@@ -137,8 +137,9 @@ namespace CoreEngine.Gui
 
         private void Awake()
         {
-            // Bars start full.
+            // Bars start full, with their links set so that the fill follows val.
             val = max;
+            UpdateLinks();
         }
 
         /// <summary>
@@ -191,7 +192,7 @@ namespace CoreEngine.Gui
             }
         }
 
-        public void Apply(GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (gameObject != null)
             {
@@ -206,7 +207,7 @@ namespace CoreEngine.Gui
             p.SetParamsToObject(o);
         }
 
-        private void ApplyParamsToObjectFromWindowScheme(GameObject o, BarType type, GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        private void ApplyParamsToObjectFromWindowScheme(GameObject o, BarType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             // Every template bar of the same type is applied in order, so the last match wins.
             // With no match the object is left unchanged.
@@ -223,7 +224,7 @@ namespace CoreEngine.Gui
             }
         }
 
-        private void SetSprites(GameObject o, BarType type, GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        private void SetSprites(GameObject o, BarType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             BarStruct b = o.GetComponent<BarStruct>();
             // Links are refreshed so the sprites go to the current Image components, and every one

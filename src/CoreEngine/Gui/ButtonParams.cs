@@ -119,7 +119,7 @@ namespace CoreEngine.Gui
             }
         }
 
-        public void Apply(GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (gameObject != null)
             {
@@ -134,7 +134,7 @@ namespace CoreEngine.Gui
             p.SetParamsToObject(o);
         }
 
-        private void ApplyParamsToObjectFromWindowScheme(GameObject o, ButtonType type, GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        private void ApplyParamsToObjectFromWindowScheme(GameObject o, ButtonType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             // Each matching template is applied in order and the last one wins. No match leaves
             // the button as it is.
@@ -150,7 +150,7 @@ namespace CoreEngine.Gui
             }
         }
 
-        private void SetSprites(GameObject o, ButtonType type, GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        private void SetSprites(GameObject o, ButtonType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             ButtonStruct b = o.GetComponent<ButtonStruct>();
             b.UpdateLinks();

@@ -69,7 +69,7 @@ namespace CoreEngine.Gui
             this.gridLayout = gameObject.GetComponent<GridLayoutGroup>();
         }
 
-        public void Apply(GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (gameObject != null)
             {
@@ -84,7 +84,7 @@ namespace CoreEngine.Gui
             p.SetParamsToObject(o);
         }
 
-        private void ApplyParamsToObjectFromWindowScheme(GameObject o, GridType type, GuiElements6.WindowScheme template, SpritesScheme spritesScheme)
+        private void ApplyParamsToObjectFromWindowScheme(GameObject o, GridType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             // Each matching template is applied in turn, so the last match wins. Grids get no
             // sprites, so spritesScheme is not used here.

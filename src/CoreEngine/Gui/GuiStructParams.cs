@@ -70,4 +70,17 @@ namespace CoreEngine.Gui
         public int constraintCount;
         public bool isOn;
     }
+
+    /// <summary>
+    /// Plain copy of CanvasScaler settings.
+    /// </summary>
+    [System.Serializable]
+    public struct GuiStructCanvas
+    {
+        public CanvasScaler.ScaleMode uiScaleMode;
+        public Vector2 referenceResolution;
+        public CanvasScaler.ScreenMatchMode screenMatchMode;
+        public float matchWidthOrHeight;
+        public float referencePixelsPerUnit;
+    }
 }

@@ -66,7 +66,7 @@ namespace CoreEngine.Gui
             rectFill = slider.fillRect.parent.GetComponent<RectTransform>();
         }
         //-------------------------------------------------------------------              
-        public void Apply(WindowSchemeTemplate template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (this.gameObject != null)
             {
@@ -81,7 +81,7 @@ namespace CoreEngine.Gui
             p.SetParamsToObject(o);
         }
         //-------------------------------------------------------------------              
-        void ApplyParamsToObjectFromWindowScheme(GameObject o, SliderType type, WindowSchemeTemplate template, SpritesScheme spritesScheme)
+        void ApplyParamsToObjectFromWindowScheme(GameObject o, SliderType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             foreach (SliderStruct bs in template.sliders)
             {
@@ -98,7 +98,7 @@ namespace CoreEngine.Gui
             }
         }
 
-        void SetSprites(GameObject o, SliderType type, WindowSchemeTemplate template, SpritesScheme spritesScheme)
+        void SetSprites(GameObject o, SliderType type, UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             // Sprite types are read from this SliderStruct, while the sprites are written to o's
             // SliderStruct.

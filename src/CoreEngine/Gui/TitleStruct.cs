@@ -37,7 +37,7 @@ namespace CoreEngine.Gui
         /// <summary>
         /// Does nothing if the template has no title of this type.
         /// </summary>
-        public void Apply(las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (this.gameObject != null)
                 ApplyParamsToObjectFromWindowScheme(
@@ -52,7 +52,7 @@ namespace CoreEngine.Gui
         }
 
         private void ApplyParamsToObjectFromWindowScheme(GameObject o, TitleType type,
-            las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme )
+            UiTemplates_0 template, SpritesScheme spritesScheme )
         {
             // Every matching entry is applied in turn, so with duplicate types the last match
             // wins.
@@ -73,7 +73,7 @@ namespace CoreEngine.Gui
         }
 
         private void SetSprites(GameObject o, TitleType type,
-            las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme)
+            UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             var goComp = o.GetComponent<TitleStruct>();
             goComp.UpdateLinks();

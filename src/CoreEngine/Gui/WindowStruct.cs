@@ -33,7 +33,7 @@ namespace CoreEngine.Gui
         /// <summary>
         /// Does nothing if the template has no window of this type.
         /// </summary>
-        public void Apply(las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme)
+        public void Apply(UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             if (this.gameObject != null)
                 ApplyParamsToObjectFromWindowScheme(
@@ -48,7 +48,7 @@ namespace CoreEngine.Gui
         }
 
         private void ApplyParamsToObjectFromWindowScheme(GameObject o, WindowType type,
-            las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme)
+            UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             // All matching entries are applied, so with duplicate types the last one decides the
             // result.
@@ -68,7 +68,7 @@ namespace CoreEngine.Gui
         }
 
         private void SetSprites(GameObject o, WindowType type,
-            las9558YAJ9718DmSoa1415idzuAycT template, SpritesScheme spritesScheme)
+            UiTemplates_0 template, SpritesScheme spritesScheme)
         {
             var goComp = o.GetComponent<WindowStruct>();
             goComp.UpdateLinks();

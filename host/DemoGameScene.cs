@@ -1,0 +1,9 @@
+namespace Host
+{
+    internal static partial class Scenes
+    {
+        private static void DemoGame()
+        {
+        }
+    }
+}
