@@ -38,11 +38,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Clone(original, null);
@@ -106,10 +101,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>
         /// Made with a RectTransform, the object uses it as its transform.
         /// </summary>
@@ -128,11 +119,6 @@ namespace UnityEngine
             transform = rect ? new RectTransform() : new Transform();
             transform.gameObject = this;
             this.components.Add(transform);
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -217,20 +203,9 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>()
