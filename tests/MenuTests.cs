@@ -40,6 +40,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ABadLinePrintsItsErrorAndTheHostGoesOn()
+        {
+            string printed = menu.Run("jump", "show Canvas/Nope", "call Canvas ShopManager.Fly", "set Canvas Nope.money 1", "frame");
+            Assert.Equal(new[] { "Error: unknown command jump", "Error: unknown path Canvas/Nope", "Error: no method Fly with 0 arguments on ShopManager",
+                "Error: no Nope on Canvas" }, printed.TrimEnd().Split('\n'));
+            Assert.False(Shown("Canvas/Loading"));
+        }
+
+        [Fact]
         public void StartCopiesTheWorldAndPlaysTheMenuMusic()
         {
             menu.Run("frame");
