@@ -4,7 +4,6 @@ using CoreEngine.InputControllers;
 using CoreEngine.Player;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.UI;
 using Button = CoreEngine.InputControllers.Button;
 
 namespace Host
@@ -41,9 +40,9 @@ namespace Host
                 new Axis { axisName = "Jump", keyPositive = KeyCode.Space, keyGamepadAndroid = KeyCode.JoystickButton0 },
                 new Axis { axisName = "LsX" }
             };
-            Control<Button>("JumpButton", canvas).buttonName = "Jump";
-            Control<Joystick>("Joystick", canvas).transform.position = new Vector3(200, 200, 0);
-            input.swipeMain = Control<Swipe>("Swipe", canvas);
+            GuiPanel("JumpButton", canvas).AddComponent<Button>().buttonName = "Jump";
+            GuiPanel("Joystick", canvas).AddComponent<Joystick>().transform.position = new Vector3(200, 200, 0);
+            input.swipeMain = GuiPanel("Swipe", canvas).AddComponent<Swipe>();
 
             var human = Make("Human").AddComponent<Human>();
             human.gameObject.AddComponent<Rigidbody>();
@@ -91,16 +90,6 @@ namespace Host
             var vel = Make("Vel", Make("Rider"), false);
             vel.AddComponent<Rigidbody>();
             ragdoll.AddComponent<Remover>().vel = vel;
-        }
-
-        /// <summary>
-        /// An on-screen control: a UI object with an Image and the control.
-        /// </summary>
-        private static T Control<T>(string name, GameObject canvas) where T : Component
-        {
-            var go = Make(name, canvas, ui: true);
-            go.AddComponent<Image>();
-            return go.AddComponent<T>();
         }
     }
 }

@@ -115,13 +115,6 @@ namespace Host
             title.spriteType = SpriteType.Title;
         }
 
-        private static GameObject GuiPanel(string name, GameObject parent)
-        {
-            var go = Make(name, parent, ui: true);
-            go.AddComponent<Image>();
-            return go;
-        }
-
         private static Text GuiLabel(string name, GameObject parent)
         {
             return Make(name, parent, ui: true).AddComponent<Text>();

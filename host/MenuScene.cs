@@ -37,8 +37,7 @@ namespace Host
             manager.barOff = Blank("BarOff");
             manager.mainImage = Make("BikeImage", shop, ui: true).AddComponent<Image>();
             manager.textCost = Make("TextCost", shop, ui: true).AddComponent<Text>();
-            manager.costIcon = Make("CoinIcon", shop, ui: true);
-            manager.costIcon.AddComponent<Image>();
+            manager.costIcon = GuiPanel("CoinIcon", shop);
             manager.textMoney = Make("TextMoney", shop, ui: true).AddComponent<Text>();
             manager.speedBar = Bar("SpeedBar", shop);
             manager.accelerationBar = Bar("AccelerationBar", shop);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -24,6 +25,16 @@ namespace Host
             var go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
             if (parent != null) go.transform.SetParent(parent.transform, false);
             go.SetActive(active);
+            return go;
+        }
+
+        /// <summary>
+        /// A UI object with an Image.
+        /// </summary>
+        private static GameObject GuiPanel(string name, GameObject parent)
+        {
+            var go = Make(name, parent, ui: true);
+            go.AddComponent<Image>();
             return go;
         }
 
