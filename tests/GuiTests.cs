@@ -85,6 +85,32 @@ namespace Tests
             Assert.Equal(new Vector2(600, 96), gui.Get<RectTransform>(Ui + "Title").sizeDelta);
         }
 
+        /// <summary>
+        /// Reads the element's params, copies them into another instance and writes that back.
+        /// </summary>
+        private void CopyThroughSetParams<T>(string element) where T : Params<T>, new()
+        {
+            var read = new T();
+            read.SetParamsFromObject(gui.Find(Ui + element));
+            var copy = new T();
+            copy.SetParams(read);
+            copy.SetParamsToObject(gui.Find(Ui + element));
+        }
+
+        [Fact]
+        public void ParamsCopiedFromOtherParamsCarryTheirSpriteTypes()
+        {
+            gui.Get<WindowStruct>(Ui + "Window").spriteType = gui.Get<ButtonStruct>(Ui + "Button").spriteType = SpriteType.Icon;
+            gui.Get<BarStruct>(Ui + "Bar").spriteType = gui.Get<SliderStruct>(Ui + "Slider").spriteType = gui.Get<TitleStruct>(Ui + "Title").spriteType = SpriteType.Icon;
+            CopyThroughSetParams<WindowParams>("Window");
+            CopyThroughSetParams<ButtonParams>("Button");
+            CopyThroughSetParams<BarParams>("Bar");
+            CopyThroughSetParams<SliderParams>("Slider");
+            CopyThroughSetParams<TitleParams>("Title");
+            Assert.All(new[] { gui.Get<WindowStruct>(Ui + "Window").spriteType, gui.Get<ButtonStruct>(Ui + "Button").spriteType, gui.Get<BarStruct>(Ui + "Bar").spriteType,
+                gui.Get<SliderStruct>(Ui + "Slider").spriteType, gui.Get<TitleStruct>(Ui + "Title").spriteType }, t => Assert.Equal(SpriteType.Icon, t));
+        }
+
         [Fact]
         public void AnElementOfATypeTheTemplateLacksIsLeftAsItWas()
         {

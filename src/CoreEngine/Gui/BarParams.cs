@@ -40,11 +40,11 @@ namespace CoreEngine.Gui
             rectImageIconBack = p.rectImageIconBack;
             rectImageFill = p.rectImageFill;
 
-            p.spriteType = spriteType;
-            p.spriteTypeBack = spriteTypeBack;
-            p.spriteTypeIcon = spriteTypeIcon;
-            p.spriteTypeIconBack = spriteTypeIconBack;
-            p.spriteTypeFill = spriteTypeFill;
+            spriteType = p.spriteType;
+            spriteTypeBack = p.spriteTypeBack;
+            spriteTypeIcon = p.spriteTypeIcon;
+            spriteTypeIconBack = p.spriteTypeIconBack;
+            spriteTypeFill = p.spriteTypeFill;
         }
 
         public override void SetParamsFromObject(GameObject go)
@@ -92,11 +92,11 @@ namespace CoreEngine.Gui
             GuiStructFuncs.SetFrom(bar.rectImageIconBack, ref p.rectImageIconBack);
             GuiStructFuncs.SetFrom(bar.rectImageFill, ref p.rectImageFill);
 
-            this.spriteType = bar.spriteType;
-            this.spriteTypeBack = bar.spriteTypeBack;
-            this.spriteTypeIcon = bar.spriteTypeIcon;
-            this.spriteTypeIconBack = bar.spriteTypeIconBack;
-            this.spriteTypeFill = bar.spriteTypeFill;
+            p.spriteType = bar.spriteType;
+            p.spriteTypeBack = bar.spriteTypeBack;
+            p.spriteTypeIcon = bar.spriteTypeIcon;
+            p.spriteTypeIconBack = bar.spriteTypeIconBack;
+            p.spriteTypeFill = bar.spriteTypeFill;
             return p;
         }
     }

@@ -29,8 +29,8 @@ namespace CoreEngine.Gui
             rectText = p.rectText;
             rectImage = p.rectImage;
             rectImageIcon = p.rectImageIcon;
-            p.spriteType = spriteType;
-            p.spriteTypeIcon = spriteTypeIcon;
+            spriteType = p.spriteType;
+            spriteTypeIcon = p.spriteTypeIcon;
         }
 
         public override void SetParamsFromObject(GameObject go)
@@ -79,8 +79,8 @@ namespace CoreEngine.Gui
             GuiStructFuncs.SetFrom(button.rectImage, ref p.rectImage);
             GuiStructFuncs.SetFrom(button.rectImageIcon, ref p.rectImageIcon);
 
-            this.spriteType = button.spriteType;
-            this.spriteTypeIcon = button.spriteTypeIcon;
+            p.spriteType = button.spriteType;
+            p.spriteTypeIcon = button.spriteTypeIcon;
             return p;
         }
     }

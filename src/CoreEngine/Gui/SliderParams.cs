@@ -47,12 +47,12 @@ namespace CoreEngine.Gui {
             rectFill = p.rectFill;
 
             // ONLY SPRITES TYPE
-            p.spriteType = this.spriteType;
-            p.spriteTypeBack = this.spriteTypeBack;
-            p.spriteTypeIcon = this.spriteTypeIcon;
-            p.spriteTypeIconBack = this.spriteTypeIconBack;
-            p.spriteTypeFill = this.spriteTypeFill;
-            p.spriteTypeHandle = this.spriteTypeHandle;
+            spriteType = p.spriteType;
+            spriteTypeBack = p.spriteTypeBack;
+            spriteTypeIcon = p.spriteTypeIcon;
+            spriteTypeIconBack = p.spriteTypeIconBack;
+            spriteTypeFill = p.spriteTypeFill;
+            spriteTypeHandle = p.spriteTypeHandle;
         }
         //-------------------------------------------------------------------              
         public override void SetParamsFromObject(GameObject go)
@@ -107,12 +107,12 @@ namespace CoreEngine.Gui {
 
             GuiStructFuncs.SetRectFromRect(s.rectFill, ref p.rectFill);
 
-            this.spriteType = s.spriteType;
-            this.spriteTypeBack = s.spriteTypeBack;
-            this.spriteTypeIcon = s.spriteTypeIcon;
-            this.spriteTypeIconBack = s.spriteTypeIconBack;
-            this.spriteTypeFill = s.spriteTypeFill;
-            this.spriteTypeHandle = s.spriteTypeHandle;
+            p.spriteType = s.spriteType;
+            p.spriteTypeBack = s.spriteTypeBack;
+            p.spriteTypeIcon = s.spriteTypeIcon;
+            p.spriteTypeIconBack = s.spriteTypeIconBack;
+            p.spriteTypeFill = s.spriteTypeFill;
+            p.spriteTypeHandle = s.spriteTypeHandle;
 
             return p;
         }

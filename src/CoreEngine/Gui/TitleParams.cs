@@ -47,7 +47,7 @@ namespace CoreEngine.Gui
             txt = p.txt;
             rectText = p.rectText;
             rectImage = p.rectImage;
-            p.spriteType = this.spriteType;
+            spriteType = p.spriteType;
         }
 
         public override void SetParamsFromObject(GameObject go)
@@ -86,7 +86,7 @@ namespace CoreEngine.Gui
             GuiStructFuncs.SetRectFromRect(goComp.rectText, ref p.rectText);
             GuiStructFuncs.SetFrom(goComp.rectImage, ref p.rectImage);
 
-            spriteType = goComp.spriteType;
+            p.spriteType = goComp.spriteType;
             return p;
         }
 

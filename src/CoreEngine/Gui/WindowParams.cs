@@ -39,7 +39,7 @@ namespace CoreEngine.Gui
         public override void SetParams(WindowParams p)
         {
             rectImage = p.rectImage;
-            p.spriteType = this.spriteType;
+            spriteType = p.spriteType;
         }
 
 
@@ -70,7 +70,7 @@ namespace CoreEngine.Gui
             goComp.UpdateLinks();
 
             GuiStructFuncs.SetFrom(goComp.rectImage, ref p.rectImage);
-            spriteType = goComp.spriteType;
+            p.spriteType = goComp.spriteType;
             return p;
         }
 
