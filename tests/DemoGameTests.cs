@@ -119,9 +119,9 @@ namespace Tests
         [Fact]
         public void OnScreenButtonAndJoystickSetTheirAxes()
         {
-            demo.Run("frame", "pointer down Canvas/JumpButton");
+            demo.Run("frame", "pointer down Canvas/JumpButton", "frame", "frame");
             Assert.Equal(1, Axis("Jump"));
-            demo.Run("pointer up Canvas/JumpButton");
+            demo.Run("pointer up Canvas/JumpButton", "frame");
             Assert.Equal(0, Axis("Jump"));
             demo.Run("pointer down Canvas/Joystick", "pointer drag Canvas/Joystick 254 173", "frame");
             Near(new Vector3(-0.5f, -0.25f, 0), demo.Get<Joystick>("Canvas/Joystick").delta);
@@ -150,6 +150,13 @@ namespace Tests
             Near(new Vector3(0.6f, 0.8f, 0), swipe.delta);
             demo.Run("pointer up Canvas/Swipe", "touch 300 100", "frame");
             Near(Vector3.zero, swipe.delta);
+            Input.touchList.Clear();
+            Input.touchList.Add(new Touch { fingerId = 1, position = new Vector2(300, 100) });
+            swipe.OnPointerDown(new UnityEngine.EventSystems.PointerEventData { pointerId = 1, position = new Vector2(300, 100) });
+            demo.Run("frame");
+            Input.touchList[0] = new Touch { fingerId = 1, position = new Vector2(270, 60) };
+            demo.Run("frame");
+            Near(new Vector3(-0.6f, -0.8f, 0), swipe.delta);
         }
 
         [Fact]

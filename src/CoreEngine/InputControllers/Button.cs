@@ -10,14 +10,26 @@ namespace CoreEngine.InputControllers
     {
         public string buttonName;
 
+        bool pressed;
+
         public void OnPointerUp(PointerEventData data)
         {
+            pressed = false;
             InputController.SetAxisValue(buttonName, 0);
         }
 
         public void OnPointerDown(PointerEventData data)
         {
+            pressed = true;
             InputController.SetAxisValue(buttonName, 1);
+        }
+
+        /// <summary>
+        /// Sets the axis again each frame while pressed, or keyboard polling would reset it.
+        /// </summary>
+        private void Update()
+        {
+            if (pressed) InputController.SetAxisValue(buttonName, 1);
         }
     }
 }

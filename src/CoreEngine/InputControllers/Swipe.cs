@@ -25,7 +25,7 @@ namespace CoreEngine.InputControllers {
 
         /// <summary>
         /// -1 means no press has been recorded yet. Otherwise it holds the pointer id, which Update
-        /// uses as an index into Input.touches.
+        /// matches with the fingerId of a touch in Input.touches.
         /// </summary>
         int pId = -1;
 
@@ -46,6 +46,7 @@ namespace CoreEngine.InputControllers {
             dragging = true;
             pId = data.pointerId;
             centerPos = data.position;
+            lastPos = data.position;
         }
 
 
@@ -62,15 +63,16 @@ namespace CoreEngine.InputControllers {
                 return;
             }
 
-            // Touches are only read while that index exists.
-            if (Input.touchCount >= pId + 1 && pId != -1) {
+            // Touches are only read while the pressing finger is down.
+            int i = System.Array.FindIndex(Input.touches, t => t.fingerId == pId);
+            if (i != -1 && pId != -1) {
 
                 // The direction runs from the previous frame's touch position to the current one.
                 // No movement normalizes to a zero vector.
                 centerPos = lastPos;
-                lastPos = Input.touches[pId].position;
+                lastPos = Input.touches[i].position;
 
-                delta = new Vector3(Input.touches[pId].position.x - centerPos.x, Input.touches[pId].position.y - centerPos.y, 0).normalized;
+                delta = new Vector3(Input.touches[i].position.x - centerPos.x, Input.touches[i].position.y - centerPos.y, 0).normalized;
 
             }
 
