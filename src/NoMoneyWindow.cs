@@ -54,6 +54,7 @@ public class NoMoneyWindow : MonoBehaviour {
     /// Closing reports the shop as the current menu.
     /// </summary>
     public void CloseWindow() {
+        opened = false;
         panel.SetActive(false);
         AnalyticsWizard.Instance.TapShop();
         Analytics.Instance.CurrentMenu = AnalyticsPack.Menu.ShopWindow;

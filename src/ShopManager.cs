@@ -58,6 +58,10 @@ public class ShopManager : MonoBehaviour {
         UpdateMoney();
         // currentBike is applied as a step from id 0, so the display opens on the saved choice.
         SelectCar(currentBike);
+    }
+
+    private void OnEnable()
+    {
         DebugCheats.OnAddMoney += CheatsMoney;
         DebugCheats.OnClearPrefs += DeleteSaves;
     }
@@ -237,7 +241,7 @@ public class ShopManager : MonoBehaviour {
     
 
     /// <summary>
-    /// Removes the cheat handlers added in Start.
+    /// Removes the cheat handlers added in OnEnable.
     /// </summary>
     private void OnDisable() {
         DebugCheats.OnAddMoney -= CheatsMoney;
