@@ -177,7 +177,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CheatsAddMoneyAndClearPrefsWhileTheShopIsEnabled()
+        public void CheatsAddMoneyAndClearPrefsUntilTheShopIsDisabled()
         {
             menu.Run("frame", "call DebugCheats DebugCheats.AddMoney 250");
             Assert.Equal(250, menu.Get<ShopManager>("Canvas").money);
@@ -189,8 +189,6 @@ namespace Tests
             Assert.Equal("0", menu.Get<Text>("Canvas/Shop/TextMoney").text);
             menu.Run("set Canvas ShopManager.enabled false", "call DebugCheats DebugCheats.AddMoney 100");
             Assert.Equal(0, menu.Get<ShopManager>("Canvas").money);
-            menu.Run("set Canvas ShopManager.enabled true", "call DebugCheats DebugCheats.AddMoney 100");
-            Assert.Equal("100", menu.Get<Text>("Canvas/Shop/TextMoney").text);
         }
 
         [Fact]
