@@ -19,16 +19,16 @@ namespace CoreEngine.SaveManager
         /// </summary>
         private SampleCoder.Code TemplateEncode(System.Action<int, SampleCoder.Code> writer)
         {
-            string[] PS = PreservedStrings();
-            List<PreservableObject>[] PSU = PreservedSubjects();
-            SampleCoder.Code code1 = PS != null ? new SampleCoder.Code(PS) : SampleCoder.Code.Empty();
+            string[] preservedStrings = PreservedStrings();
+            List<PreservableObject>[] preservedSubjects = PreservedSubjects();
+            SampleCoder.Code stringCode = preservedStrings != null ? new SampleCoder.Code(preservedStrings) : SampleCoder.Code.Empty();
             // Children are written recursively before this object's code, so their record ids
             // exist when this object is encoded.
-            SampleCoder.Code code2 = PSU != null
-                ? new SampleCoder.Code(PSU.Select(list => SampleCoder.Convert.ListIntToString(list
+            SampleCoder.Code subjectCode = preservedSubjects != null
+                ? new SampleCoder.Code(preservedSubjects.Select(list => SampleCoder.Convert.ListIntToString(list
                     .Select(p => p.Write(writer)).ToList())).ToArray())
                 : SampleCoder.Code.Empty();
-            return new SampleCoder.Code(code1, code2);
+            return new SampleCoder.Code(stringCode, subjectCode);
         }
 
         public void TemplateRead(SampleCoder.Code code)
