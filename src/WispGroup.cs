@@ -45,8 +45,7 @@ public class WispGroup : PreservableObject{
     /// The order of this array must match RestoreStrings, where index 0 holds the circle angles.
     /// </summary>
     protected override string[] PreservedStrings() {
-        string strfff = SampleCoder.Convert.VecToString(wispCircle.localEulerAngles);
-        return new string[] { strfff };
+        return new string[] { SampleCoder.Convert.VecToString(wispCircle.localEulerAngles) };
     }
 
     protected override List<PreservableObject>[] PreservedSubjects() {

@@ -44,10 +44,9 @@ namespace CoreEngine.GameManager
             {
                 if (Instance._money == MONEY_UNDEFINED)
                 {
-                    int start_money = START_MONEY_FREE;
                     // Reads the saved balance only once; with nothing saved it starts at
                     // START_MONEY_FREE, 950.
-                    Instance._money = PlayerPrefs.GetInt("PlayerMoney", start_money);
+                    Instance._money = PlayerPrefs.GetInt("PlayerMoney", START_MONEY_FREE);
 
                     // Listeners are told when the balance is first loaded, not only when it is
                     // set.

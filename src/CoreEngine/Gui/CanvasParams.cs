@@ -70,8 +70,7 @@ namespace CoreEngine.Gui
 
         private void InitFromJson(CanvasType type)
         {
-            CanvasParams canvasParam = new CanvasParams();
-            canvasParam = Params<CanvasParams>.LoadFromFile(type.ToString());
+            CanvasParams canvasParam = Params<CanvasParams>.LoadFromFile(type.ToString());
             canvasParam.SetParamsToObject(this.gameObject);
         }
 
