@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
@@ -80,9 +79,9 @@ public class WispGroupManager : PreservableObject
     {
         // Every direct child of each region is saved as a WispGroup in child order; list index 0
         // is region 1 and index 1 is region 2, matching RestoreSubjects.
-        List<PreservableObject> list1 = ((IEnumerable) wispRegion1)
+        List<PreservableObject> list1 = wispRegion1
             .Cast<Transform>().Select<Transform, PreservableObject>(w => w.GetComponent<WispGroup>()).ToList();
-        List<PreservableObject> list2 = ((IEnumerable) wispRegion2)
+        List<PreservableObject> list2 = wispRegion2
             .Cast<Transform>().Select<Transform, PreservableObject>(w => w.GetComponent<WispGroup>()).ToList();
         return new List<PreservableObject>[] {list1, list2};
     }
@@ -96,9 +95,9 @@ public class WispGroupManager : PreservableObject
     {
         // Destroy is deferred to the end of the frame, so old groups still exist while new ones
         // are added.
-        foreach(var child in ((IEnumerable) wispRegion1).Cast<Transform>())
+        foreach(var child in wispRegion1.Cast<Transform>())
             Object.Destroy(child.gameObject);
-        foreach(var child in ((IEnumerable) wispRegion2).Cast<Transform>())
+        foreach(var child in wispRegion2.Cast<Transform>())
             Object.Destroy(child.gameObject);
         
         // Each record id gets a fresh group of the matching type, so the count restored equals the

@@ -119,7 +119,7 @@ namespace CoreEngine.InputControllers {
 
             if (useY) {
                 currPosY = (int)(data.position.y - startPos.y);
-                currPosY = (int)(Mathf.Clamp(currPosY, -range, range));
+                currPosY = Mathf.Clamp(currPosY, -range, range);
                 delta.y = currPosY;
             }
 
