@@ -80,26 +80,26 @@ namespace CoreEngine.AudioManager
         
         public void PlayMusic(string filename)
         {
-            var i = musicClips.Find(x => x.name == filename);
+            var clip = musicClips.Find(x => x.name == filename);
 
             musicSource.Stop();
-            musicSource.clip = i;
+            musicSource.clip = clip;
             musicSource.time = 0;
             musicSource.Play();
         }
 
         public void PlaySound(string filename)
         {
-            var i = sounds.Find(x => x.name == filename);
-            if (i == null) return;
+            var clip = sounds.Find(x => x.name == filename);
+            if (clip == null) return;
             var src = gameObject.AddComponent<AudioSource>();
             src.spatialBlend = 0;
-            src.clip = i;
+            src.clip = clip;
             src.Play();
             // Destroy the temporary source a tenth of a second after the clip ends. The scheduler
             // ignores time scale, so cleanup still happens while the game is paused. AddTo ties
             // the timer to this manager.
-            Observable.ReturnUnit().Delay(TimeSpan.FromSeconds(i.length + 0.1f),Scheduler.MainThreadIgnoreTimeScale)
+            Observable.ReturnUnit().Delay(TimeSpan.FromSeconds(clip.length + 0.1f),Scheduler.MainThreadIgnoreTimeScale)
                 .Subscribe(_ => Destroy(src)).AddTo(this);
         }
 

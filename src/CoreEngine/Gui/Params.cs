@@ -44,8 +44,8 @@ namespace CoreEngine.Gui
         /// </summary>
         public void LoadAndSetFromPrefab(string typeName)
         {
-            var ar = (GameObject)Resources.Load(GetPrefix()+"/"+GetPrefix()+"Params"+ typeName);
-            SetParamsFromObject(ar);
+            var prefab = (GameObject)Resources.Load(GetPrefix()+"/"+GetPrefix()+"Params"+ typeName);
+            SetParamsFromObject(prefab);
         }
 
         public abstract string GetPrefix();
