@@ -88,11 +88,11 @@ namespace CoreEngine.Gui
                 if (bs.type == type)
                 {
                     SliderParams p = new SliderParams();
-                    // Reading the template also stores its sprite types on this SliderStruct, and
-                    // SetSprites below relies on that.
+                    // Writing the template's params onto o also stores its sprite types on this
+                    // SliderStruct, and SetSprites below relies on that.
                     p.SetParamsFromObject(bs.gameObject);
                     p.SetParamsToObject(o);
-                    // Must come after SetParamsFromObject, which sets this object's sprite types.
+                    // Must come after SetParamsToObject, which sets this object's sprite types.
                     SetSprites(o, type, template, spritesScheme);
                 }
             }
